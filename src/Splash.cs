@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class Splash : MonoBehaviour
+{
+	/// <summary>
+	/// Has no behaviour of its own.
+	/// </summary>
+	void Start ()
+    {
+	
+	}
+	
+	void Update ()
+    {
+	
+	}
+}
