@@ -165,7 +165,7 @@ public class Boat : MonoBehaviour
         {
             Kraken kraken = obstacle.GetComponentInParent<Kraken>();
 
-            if (!kraken.retreating)
+            if (!kraken.retreating && lives > 0)
             {
                 TakeDamage();
                 SpawnSplash();
@@ -189,8 +189,7 @@ public class Boat : MonoBehaviour
                         updateScore();
                         SpawnSplash();
 
-                    // The win is checked against a literal 10, not winCondition.
-                    if (score == 10)
+                    if (score == winCondition)
                     {
                         StartCoroutine(gameComplete());
                     }
@@ -261,8 +260,8 @@ public class Boat : MonoBehaviour
         deathSound.Play();
 
         splash.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - 0.001f) ;
-        Instantiate(splash);
-        Destroy(splash, 3f);
+        GameObject sinkSplash = Instantiate(splash);
+        Destroy(sinkSplash, 3f);
         splash.GetComponent<Animator>().Play("Splash_01");
 
         // Low gravity lets the sinking boat drift down slowly over the five seconds before
@@ -276,13 +275,13 @@ public class Boat : MonoBehaviour
 
     void WaveTransition()
     {
-        // curveProgress grows by deltaTime / transitionTime each frame, but the end check compares
-        // it to transitionTime. With transitionTime 1 the switch takes one second.
+        // curveProgress grows by deltaTime / transitionTime each frame and ends at 1, so the switch
+        // takes transitionTime seconds.
         float progress = (1.0f / transitionTime) * Time.deltaTime;
         curveProgress += progress;
         float curveValue = waveTransitionCurve.Evaluate(curveProgress);
         // End transition if progress is complete
-        if (curveProgress >= transitionTime)
+        if (curveProgress >= 1)
         {
             // Only here does the boat adopt the new wave, after which UpdatePosition snaps it onto
             // that wave's surface.

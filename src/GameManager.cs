@@ -40,9 +40,9 @@ public class GameManager : MonoBehaviour
             SpawnEntity();
             lastspawn = Time.time;
             // The range shrinks as the score rises, and Abs keeps a negative result usable as a
-            // delay. For example, with spawnRate 3, deviation 1 and score 2: Random.Range(1.6, 0)
-            // picks a value between 0 and 1.6.
-            spawnOffset = Mathf.Abs(Random.Range(spawnRate - deviation - (float)boat.score*0.2f, spawnRate + deviation- (float)boat.score * 2f)) ;
+            // delay. For example, with spawnRate 3, deviation 1 and score 2: Random.Range(1.6, 3.8)
+            // picks a value between 1.6 and 3.8.
+            spawnOffset = Mathf.Abs(Random.Range(spawnRate - deviation - (float)boat.score*0.2f, spawnRate + deviation- (float)boat.score * 0.1f)) ;
             Debug.Log(new Vector2(spawnRate - deviation - (float)boat.score * 0.2f, spawnRate + deviation - (float)boat.score * 0.1f));
             Debug.Log(spawnOffset);
         }
@@ -68,9 +68,8 @@ public class GameManager : MonoBehaviour
         if (Time.time - lastchestspawn > chestSpawnRate)
         {
             SpawnChest();
-            // This writes spawnOffset, the rock delay, so each chest spawn also resets the rock
-            // timer. chestSpawnRate stays at 10 seconds.
-            spawnOffset = Random.Range(10f, 15f);
+            // Each chest picks the delay to the next one, 10 to 15 seconds.
+            chestSpawnRate = Random.Range(10f, 15f);
             lastchestspawn = Time.time;
         }
 

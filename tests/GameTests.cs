@@ -145,16 +145,18 @@ public class GameTests
         Assert.InRange(first, 10f, 10.1f);
         Assert.Same(waves[0].transform, chest.waveTransform);
         Assert.Equal(waves[0].transform.position.z + 0.01f, chest.transform.position.z);
-        Assert.True(RunUntil(() => Spawned(e => e.tag == "Chest").Count == 2, 11));
-        Assert.InRange(Time.time - first, 10f, 10.1f);
+        int rocks = Spawned(e => e.connectToWave).Count;
+        Assert.True(RunUntil(() => Spawned(e => e.connectToWave).Count > rocks, 3.1f));
+        Assert.True(RunUntil(() => Spawned(e => e.tag == "Chest").Count == 2, 16));
+        Assert.InRange(Time.time - first, 10f, 15.1f);
     }
 
     [Fact]
-    public void ChestsScoreAndTenWinTheGame()
+    public void ChestsScoreAndWinConditionWinsTheGame()
     {
         Boat boat = Start();
         GameManager manager = Object.FindObjectOfType<GameManager>();
-        for (int score = 1; score <= 10; score++)
+        for (int score = 1; score <= boat.winCondition; score++)
         {
             Entity chest = Place(manager.chest, boat.transform.position);
             Assert.DoesNotContain(chest.gameObject, Host.Objects);
