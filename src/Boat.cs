@@ -32,7 +32,7 @@ public class Boat : MonoBehaviour
     private float curveProgress;
 
     private bool positionTransitioning = false;
-    private float positionStepPerFrame;
+    private float positionStepPerSecond;
     private float positionProgress;
     private float positionChange;
     private float initialX;
@@ -91,7 +91,7 @@ public class Boat : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.RightArrow) && !transitioning)
         {
             positionChange = 1.0f;
-            positionStepPerFrame = 1.0f / positionTransitionTime;
+            positionStepPerSecond = 1.0f / positionTransitionTime;
             initialX = transform.position.x;
             initialY = transform.position.y;
             positionTransitioning = true;
@@ -100,7 +100,7 @@ public class Boat : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.LeftArrow) && !transitioning)
         {
             positionChange = -1.0f;
-            positionStepPerFrame = 1.0f / positionTransitionTime;
+            positionStepPerSecond = 1.0f / positionTransitionTime;
             initialX = transform.position.x;
             initialY = transform.position.y;
             positionTransitioning = true;
@@ -298,7 +298,7 @@ public class Boat : MonoBehaviour
     {
         // positionProgress runs from 0 to 1 over positionTransitionTime seconds. The curve gives
         // the hop height, which is added to the starting y.
-        positionProgress += positionStepPerFrame * Time.deltaTime;
+        positionProgress += positionStepPerSecond * Time.deltaTime;
         float curveValue = positionTransitionCurve.Evaluate(positionProgress);
         if (positionProgress >= 1)
         {

@@ -51,7 +51,7 @@ public class Kraken : MonoBehaviour
             if (Mathf.Abs(currentTransition) > Mathf.Abs(totalTransition))
             {
                 initialX = finalX;
-                finalX = (startX);
+                finalX = startX;
                 startX = initialX;
                 transitioning = false;
                 transitioned = true;
