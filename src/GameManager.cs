@@ -42,8 +42,8 @@ public class GameManager : MonoBehaviour
             // The range shrinks as the score rises, and Abs keeps a negative result usable as a
             // delay. For example, with spawnRate 3, deviation 1 and score 2: Random.Range(1.6, 3.8)
             // picks a value between 1.6 and 3.8.
-            spawnOffset = Mathf.Abs(Random.Range(spawnRate - deviation - (float)boat.score*0.2f, spawnRate + deviation- (float)boat.score * 0.1f)) ;
-            Debug.Log(new Vector2(spawnRate - deviation - (float)boat.score * 0.2f, spawnRate + deviation - (float)boat.score * 0.1f));
+            spawnOffset = Mathf.Abs(Random.Range(spawnRate - deviation - boat.score*0.2f, spawnRate + deviation- boat.score * 0.1f)) ;
+            Debug.Log(new Vector2(spawnRate - deviation - boat.score * 0.2f, spawnRate + deviation - boat.score * 0.1f));
             Debug.Log(spawnOffset);
         }
 
@@ -74,7 +74,7 @@ public class GameManager : MonoBehaviour
         }
 
         // Speed only applies to entities spawned after this. With a score of 4, speed is -3.
-        speed = -((float)boat.score * 0.5f + 1.0f);
+        speed = -(boat.score * 0.5f + 1.0f);
     }
 
     void SpawnEntity()
@@ -119,10 +119,10 @@ public class GameManager : MonoBehaviour
 
     void SpawnForegroundObject()
     {
-        Entity object_ = foregroundObjects[(int)Random.Range(0f, (float)foregroundObjects.Length)];
+        Entity foregroundObject = foregroundObjects[(int)Random.Range(0f, foregroundObjects.Length)];
         Transform waveTransform = boat.waves[0].transform;
-        object_.transform.position = new Vector3(startingx, waveTransform.position.y + object_.waveOffset, -2);
-        Entity _instantiatedObject = Instantiate(object_);
+        foregroundObject.transform.position = new Vector3(startingx, waveTransform.position.y + foregroundObject.waveOffset, -2);
+        Instantiate(foregroundObject);
     }
 
 
